@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class androidEscapeBase : MonoBehaviour
+{
+    /// <summary>
+    /// This list is a stack shared by every escape handler. Only the last entry answers the back
+    /// key.
+    /// </summary>
+    public static List<GameObject> ar_focus = new List<GameObject>();
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the rear cut-off; balls, boxes and gene blocks behind its z despawn themselves.
+/// </summary>
+public class ballDestroyer : MonoBehaviour
+{
+    public static Transform Transform;
+    public static ballDestroyer instance;
+
+    Vector3 spos;
+    void Awake()
+    {
+        instance = GetComponent<ballDestroyer>();
+        Transform = transform;
+        spos = transform.position;
+    }
+    public void reset()
+    {
+        transform.position = spos;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ui_setStage : MonoBehaviour
+{
+    public Text tx;
+
+    public void OnClick()
+    {
+        int result;
+        // Text that is not a number is ignored without any feedback.
+        bool b = int.TryParse(tx.text, out result);
+        if (b)
+        {
+            GameManager.instance.setStage(result);
+        }
+    }
+}
