@@ -119,9 +119,7 @@ public class Ball : MonoBehaviour
         rigid.velocity = Random.insideUnitSphere * 5;
         rigid.angularVelocity = Random.insideUnitSphere * 5;
 
-        // Picks a random index over box meshes, yet setType indexes the active colour list, so the
-        // mesh count must not exceed that list's length.
-        setType(Random.Range(0, GameManager.instance.ar_boxMesh.Length));
+        setType(Random.Range(0, GameManager.ar_gameTypeMat.Count));
     }
     public void struggle()
     {

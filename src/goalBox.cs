@@ -37,7 +37,7 @@ public class goalBox : MonoBehaviour {
 	/// Pooled objects are reused, so the flag, running coroutines and motion are reset here before
 	/// the next spawn.
 	/// </summary>
-	void OnDispawned()
+	void OnDespawned()
 	{
 		clear = false;
 		StopAllCoroutines();

@@ -73,9 +73,10 @@ public class pop_message : MonoBehaviour
     }
     IEnumerator co_OnClick(int n)
     {
+        OnButtonEvent listeners = OnButton;
         close();
         yield return new WaitForEndOfFrame();
-        OnButton?.Invoke(n);
+        listeners?.Invoke(n);
     }
 
 }

@@ -8,10 +8,7 @@ public class rollTrap : MonoBehaviour {
 	
 	public Rigidbody rigid;
 	
-	/// <summary>
-	/// Pooly calls OnSpawned, so this method may never run, leaving speedAccel at 0.5.
-	/// </summary>
-	void OnSpawn()
+	void OnSpawned()
 	{
 		speedAccel = Random.Range(0.6f,2f);
 	}
