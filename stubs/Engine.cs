@@ -15,6 +15,7 @@ namespace UnityEngine
             public IEnumerator body;
             public object wait;
             public float until;
+            public int frame;
             public bool done;
         }
 
@@ -156,6 +157,7 @@ namespace UnityEngine
                 return;
             }
             r.wait = r.body.Current;
+            r.frame = frameCount;
             if (r.wait is WaitForSeconds w)
                 r.until = Time.time + w.seconds;
         }
@@ -205,7 +207,7 @@ namespace UnityEngine
                 resume(r => r.wait is WaitForFixedUpdate);
             }
             run(live, "Update");
-            resume(r => r.wait is WaitForSeconds ? Time.time >= r.until - 0.0001f : !(r.wait is WaitForEndOfFrame || r.wait is WaitForFixedUpdate));
+            resume(r => r.wait is WaitForSeconds ? Time.time >= r.until - 0.0001f : r.frame != frameCount && !(r.wait is WaitForEndOfFrame || r.wait is WaitForFixedUpdate));
             resume(r => r.wait is WaitForEndOfFrame);
             Input.mouseDown = false;
             Input.keyDown = KeyCode.None;
