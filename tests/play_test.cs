@@ -127,9 +127,11 @@ public class play_test : game
         run("frames 30");
         Assert.True(landing.gameObject.activeSelf);
         Ball rolled = Ball.ar_instance[5];
-        Pooly.Spawn(map.instance.pre_rollTrap, rolled.transform.position, Quaternion.identity);
+        Transform roll = Pooly.Spawn(map.instance.pre_rollTrap, rolled.transform.position, Quaternion.identity);
         run("frames 1");
         Assert.False(rolled.gameObject.activeSelf);
+        run("frames 49");
+        Assert.InRange(-roll.GetComponent<Rigidbody>().angularVelocity.x, 0.6f, 2f);
     }
 
     [Fact]
