@@ -76,8 +76,8 @@ public static class host
                 if (bt == null || !bt.gameObject.activeInHierarchy)
                     return "no button to click at " + w[1];
                 EventSystem.current.pointerOverUI = true;
-                Input.mouseDown = true;
-                Input.mouseHeld = true;
+                press(Input.mousePosition.x, Input.mousePosition.y);
+                Input.mouseHeld = false;
                 try
                 {
                     bt.onClick.Invoke();
@@ -87,7 +87,6 @@ public static class host
                     Debug.LogError(e);
                 }
                 frames(1);
-                Input.mouseHeld = false;
                 EventSystem.current.pointerOverUI = false;
                 break;
             case "type":
