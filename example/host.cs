@@ -123,7 +123,8 @@ public static class host
     public static string status()
     {
         GameManager gm = GameManager.instance;
-        string open = string.Join(" ", panels.Where(p => canvas.Find(p) != null && canvas.Find(p).gameObject.activeInHierarchy));
+        Transform ui = canvas;
+        string open = string.Join(" ", panels.Where(p => ui.Find(p).gameObject.activeInHierarchy));
         return FormattableString.Invariant($"frame {Engine.frameCount} | stage {gm.bestStage} | {gm.st_game} {gm.st_play} | balls {Ball.ar_instance.Count} | score {gm.totalScore} | camera z {CameraRig.instance.transform.position.z:0.0} goal {map.instance.goal:0.0} | pointer {pointer.tr.position} | open: {open}");
     }
 }

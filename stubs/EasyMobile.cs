@@ -10,7 +10,6 @@ namespace EasyMobile
 {
     public enum BannerAdPosition
     {
-        Top,
         Bottom
     }
 

@@ -197,12 +197,6 @@ namespace UnityEngine
             get { return (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
         }
 
-        public Quaternion rotation
-        {
-            get { return new Quaternion { eulerAngles = eulerAngles }; }
-            set { eulerAngles = value.eulerAngles; }
-        }
-
         public Transform parent
         {
             get { return parentT; }
