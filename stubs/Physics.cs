@@ -113,7 +113,7 @@ namespace UnityEngine
         internal static void step()
         {
             float dt = Time.fixedDeltaTime;
-            foreach (Rigidbody rb in Engine.bodies.ToArray())
+            foreach (Rigidbody rb in Engine.bodies)
             {
                 if (rb.isKinematic || !rb.gameObject.activeInHierarchy)
                     continue;
