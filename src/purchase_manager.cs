@@ -21,7 +21,14 @@ public class purchase_manager : MonoBehaviour
         instance = GetComponent<purchase_manager>();
         InAppPurchasing.InitializeSucceeded += InAppPurchasing_InitializeSucceeded;
         InAppPurchasing.PurchaseCompleted += InAppPurchasing_PurchaseCompleted;
+        if (InAppPurchasing.IsInitialized())
+            setup();
+    }
 
+    void OnDisable()
+    {
+        InAppPurchasing.InitializeSucceeded -= InAppPurchasing_InitializeSucceeded;
+        InAppPurchasing.PurchaseCompleted -= InAppPurchasing_PurchaseCompleted;
     }
 
     void InAppPurchasing_InitializeSucceeded()
@@ -39,9 +46,7 @@ public class purchase_manager : MonoBehaviour
             ar_prod.Add(InAppPurchasing.GetIAPProductByName(name));
             ar_prodData.Add(InAppPurchasing.GetProductLocalizedData(name));
 
-            // Dictionary.Add throws on a name that already exists, so setup must run only once per
-            // session.
-            dic_prodData.Add(name, ar_prodData[i]);
+            dic_prodData[name] = ar_prodData[i];
         }
 
         check();

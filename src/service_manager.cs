@@ -18,6 +18,13 @@ public class service_manager : MonoBehaviour
 
         GameServices.UserLoginSucceeded += inited_handler;
     }
+
+    void OnDisable()
+    {
+        InAppPurchasing.RestoreCompleted -= InAppPurchasing_RestoreCompleted;
+        InAppPurchasing.RestoreFailed -= InAppPurchasing_RestoreFailed;
+        GameServices.UserLoginSucceeded -= inited_handler;
+    }
     
 
     void InAppPurchasing_RestoreCompleted()

@@ -115,12 +115,14 @@ public class progress_test : game
         Assert.Contains("[store] purchase of ads not paid", log.ToString());
         Assert.True(ads_manager.instance.bl_ads);
         Assert.True(open("main/noAds"));
+        run("click main/bt_lang", "click main/lang/bt_1", "frames 2", "click main/bt_noAds");
+        Assert.Equal("1.99 USD", find<Text>("main/noAds/tx_price").text);
         InAppPurchasing.approvePurchases = true;
         run("click main/noAds/bt_purchase");
         Assert.False(ads_manager.instance.bl_ads);
         string output = log.ToString();
         Assert.Contains("[ads] banner hidden", output);
-        Assert.Contains("[analytics] purchase ads (remove_ads) 1.99 USD x1", output);
+        Assert.Single(output.Split('\n'), l => l.StartsWith("[analytics] purchase ads (remove_ads) 1.99 USD x1"));
         Assert.False(open("main/bt_noAds"));
         Assert.False(open("main/noAds"));
         Assert.Equal("Purchased", find<Text>("main/noAds/tx_price").text);
@@ -134,8 +136,8 @@ public class progress_test : game
     [Fact]
     public void restore_purchases_shows_its_result_in_an_alert()
     {
-        run("frames 2", "click main/bt_restore");
-        Assert.Contains("[alert] Success: Restore Success", log.ToString());
+        run("frames 2", "click main/bt_lang", "click main/lang/bt_3", "frames 2", "click main/bt_lang", "click main/lang/bt_1", "frames 2", "click main/bt_restore");
+        Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("[alert] Success: Restore Success"));
     }
 
     [Fact]
