@@ -109,15 +109,38 @@ public static class host
             case "screen":
                 Screen.width = (int)number(1);
                 Screen.height = (int)number(2);
-                Screen.safeArea = new Rect(0, 0, Screen.width, Screen.height);
+                float safe = w.Length > 3 ? number(3) : Screen.height;
+                Screen.safeArea = new Rect(0, (Screen.height - safe) / 2, Screen.width, safe);
                 frames(1);
                 break;
+            case "show":
+                return show(w[1]);
             case "state":
                 break;
             default:
-                return "commands: tap X Y, press X Y, move X Y, release, drag DX DY N, click PATH, type PATH TEXT, key escape, frames N, net on|off, background, foreground, screen W H, state, quit";
+                return "commands: tap X Y, press X Y, move X Y, release, drag DX DY N, click PATH, type PATH TEXT, key escape, frames N, net on|off, background, foreground, screen W H [SAFE_H], show PATH, show camera, state, quit";
         }
         return status();
+    }
+
+    static string show(string path)
+    {
+        if (path == "camera")
+        {
+            Camera cam = CameraRig.instance.innerCam.GetComponent<Camera>();
+            return FormattableString.Invariant($"camera: field of view {cam.fieldOfView:0.0} | viewport x {cam.rect.x:0.###} y {cam.rect.y:0.###} width {cam.rect.width:0.###} height {cam.rect.height:0.###}");
+        }
+        Transform t = canvas.Find(path);
+        if (t == null)
+            return "nothing at " + path;
+        string shown = path + ": " + (t.gameObject.activeInHierarchy ? "shown" : "hidden");
+        Text tx = t.GetComponent<Text>();
+        if (tx != null)
+            shown += " | text \"" + tx.text.Replace("\n", "\\n") + "\" font " + (tx.font?.name ?? "none");
+        Image img = t.GetComponent<Image>();
+        if (img != null)
+            shown += FormattableString.Invariant($" | sprite {img.sprite?.name ?? "none"} colour {img.color.r:0.##} {img.color.g:0.##} {img.color.b:0.##} alpha {img.color.a:0.##}");
+        return shown;
     }
 
     public static string status()

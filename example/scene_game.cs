@@ -391,6 +391,7 @@ public static class scene_game
         GameObject flash = ui("flash", root);
         ui_flash uiFlash = flash.AddComponent<ui_flash>();
         uiFlash.img = flash.AddComponent<Image>();
+        uiFlash.img.color = new Color(1, 1, 1, 0);
         reviveButton.onClick.AddListener(uiFlash.flash);
     }
 }

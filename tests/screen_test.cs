@@ -127,8 +127,7 @@ public class screen_test : game
         Camera cam = CameraRig.instance.innerCam.GetComponent<Camera>();
         run("frames 2", "screen 1080 2340");
         Assert.Equal(60f * 1.175f, cam.fieldOfView, 3);
-        Screen.safeArea = new Rect(0, 0, 1080, 2200);
-        run("frames 1");
+        run("screen 1080 2340 2200");
         Assert.Equal((1f - 2200f / 2340f) * 0.5f, cam.rect.y, 4);
         Assert.Equal(2200f / 2340f, cam.rect.height, 4);
         run("screen 1200 1920");
@@ -158,6 +157,7 @@ public class screen_test : game
         Assert.All(pops, o => Assert.Equal(GameManager.ar_gameTypeMat[0].color, o.GetComponent<ParticleSystem>().startColor));
         Transform plus = Pooly.Spawn(map.instance.pre_gene.GetComponent<GeneBlock>().ef_plus, Vector3.zero, Quaternion.identity);
         Transform goal = Pooly.Spawn(map.instance.pre_goalBox, new Vector3(0, 1, 30), Quaternion.identity);
+        Assert.Equal(0f, ui_flash.instance.img.color.a);
         ui_flash.instance.flash();
         Assert.Equal(1f, ui_flash.instance.img.color.a);
         run("tap 300 300", "frames 20");
