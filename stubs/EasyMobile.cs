@@ -32,6 +32,14 @@ namespace EasyMobile
     {
         public static event Action<RewardedAdNetwork, AdLocation> RewardedAdCompleted;
         public static event Action<InterstitialAdNetwork, AdLocation> InterstitialAdCompleted;
+        static int rewardedLoaded, interstitialLoaded;
+
+        internal static void load()
+        {
+            bool online = Application.internetReachability != NetworkReachability.NotReachable;
+            rewardedLoaded = online ? rewardedLoaded + 1 : 0;
+            interstitialLoaded = online ? interstitialLoaded + 1 : 0;
+        }
 
         public static void ShowBannerAd(BannerAdPosition position)
         {
@@ -45,22 +53,34 @@ namespace EasyMobile
 
         public static bool IsRewardedAdReady()
         {
-            return true;
+            return rewardedLoaded >= 50;
         }
 
         public static bool IsInterstitialAdReady()
         {
-            return true;
+            return interstitialLoaded >= 50;
         }
 
         public static void ShowInterstitialAd()
         {
+            if (!IsInterstitialAdReady())
+            {
+                Debug.Log("[ads] no interstitial was ready");
+                return;
+            }
+            interstitialLoaded = 0;
             Debug.Log("[ads] interstitial shown");
             InterstitialAdCompleted?.Invoke(InterstitialAdNetwork.None, AdLocation.Default);
         }
 
         public static void ShowRewardedAd()
         {
+            if (!IsRewardedAdReady())
+            {
+                Debug.Log("[ads] no rewarded ad was ready");
+                return;
+            }
+            rewardedLoaded = 0;
             Debug.Log("[ads] rewarded ad watched to the end");
             RewardedAdCompleted?.Invoke(RewardedAdNetwork.None, AdLocation.Default);
         }
@@ -149,6 +169,12 @@ namespace EasyMobile
 
         public static void RestorePurchases()
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Debug.Log("[store] restore failed: no network");
+                RestoreFailed?.Invoke();
+                return;
+            }
             Debug.Log("[store] purchases restored");
             RestoreCompleted?.Invoke();
         }

@@ -209,6 +209,7 @@ namespace UnityEngine
             run(live, "Update");
             resume(r => r.wait is WaitForSeconds ? Time.time >= r.until - 0.0001f : r.frame != frameCount && !(r.wait is WaitForEndOfFrame || r.wait is WaitForFixedUpdate));
             resume(r => r.wait is WaitForEndOfFrame);
+            EasyMobile.Advertising.load();
             Input.mouseDown = false;
             Input.keyDown = KeyCode.None;
             frameCount++;

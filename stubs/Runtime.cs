@@ -1,6 +1,7 @@
 // Stand-in for Unity's time, input, application, screen, logging, saved preferences and resources.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -71,7 +72,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate;
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        public static SystemLanguage systemLanguage = language(CultureInfo.CurrentUICulture.IsNeutralCulture ? CultureInfo.CurrentUICulture : CultureInfo.CurrentUICulture.Parent);
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool quitRequested;
 
@@ -79,6 +80,11 @@ namespace UnityEngine
         {
             Debug.Log("Application.Quit");
             quitRequested = true;
+        }
+
+        static SystemLanguage language(CultureInfo culture)
+        {
+            return Enum.TryParse(new string(culture.EnglishName.Where(char.IsLetter).ToArray()), out SystemLanguage l) ? l : SystemLanguage.Unknown;
         }
     }
 

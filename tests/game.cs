@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,6 +20,7 @@ public class game : IDisposable
     public game()
     {
         Console.SetOut(log);
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         restart();
     }
 

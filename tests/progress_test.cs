@@ -39,7 +39,7 @@ public class progress_test : game
     [Fact]
     public void next_stage_opens_the_following_stage_with_an_interstitial_or_the_rate_popup()
     {
-        run("frames 2");
+        run("frames 50");
         clearFrom(1);
         Assert.Equal(2, gm.bestStage);
         Assert.True(open("main"));
@@ -56,7 +56,7 @@ public class progress_test : game
     [Fact]
     public void the_rate_button_stops_further_rate_popups()
     {
-        run("frames 2");
+        run("frames 50");
         clearFrom(10);
         run("click pop_rate/bt_rate");
         Assert.False(open("pop_rate"));
@@ -138,6 +138,8 @@ public class progress_test : game
     {
         run("frames 2", "click main/bt_lang", "click main/lang/bt_3", "frames 2", "click main/bt_lang", "click main/lang/bt_1", "frames 2", "click main/bt_restore");
         Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("[alert] Success: Restore Success"));
+        run("net off", "click main/bt_restore");
+        Assert.Contains("[alert] Fail: Restore Fail", log.ToString());
     }
 
     [Fact]

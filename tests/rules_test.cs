@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class rules_test : game
@@ -122,14 +124,15 @@ public class rules_test : game
     [Fact]
     public void the_language_comes_from_the_saved_choice_else_the_system_and_missing_codes_show_none()
     {
+        CultureInfo.CurrentUICulture = new CultureInfo("ko-KR");
+        restart();
         run("frames 2");
-        Application.systemLanguage = SystemLanguage.Korean;
-        localStr.checkCountryNum();
         Assert.Equal(0, localStr.languageNum);
         Assert.Same(localStr.instance.font_global, localStr.localFont);
-        Assert.Equal("스테이지", localStr.getStr("stage"));
-        Application.systemLanguage = SystemLanguage.Unknown;
-        localStr.checkCountryNum();
+        Assert.Equal("스테이지 1", find<Text>("main/tx_stage").text);
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+        restart();
+        run("frames 2");
         Assert.Equal(1, localStr.languageNum);
         Assert.Same(localStr.instance.font_eng, localStr.localFont);
         Assert.Equal("Enjoying the game?\nPlease rate us!", localStr.getStr("rate_msg"));

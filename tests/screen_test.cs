@@ -75,9 +75,16 @@ public class screen_test : game
         run("net off", "frames 1");
         Assert.True(open("game/over/bt_revive/wifi"));
         Assert.False(open("game/over/bt_revive/normal"));
+        run("click game/over/bt_revive");
+        Assert.Contains("[ads] no rewarded ad was ready", log.ToString());
+        Assert.Equal(GameManager.en_play.over, gm.st_play);
+        Assert.Empty(Ball.ar_instance);
         run("net on", "frames 1");
-        Assert.True(open("game/over/bt_revive/normal"));
+        Assert.True(open("game/over/bt_revive/loading"));
         Assert.False(open("game/over/bt_revive/wifi"));
+        run("frames 50");
+        Assert.True(open("game/over/bt_revive/normal"));
+        Assert.False(open("game/over/bt_revive/loading"));
         ads_manager.instance.bl_ads = false;
         run("net off", "frames 1");
         Assert.True(open("game/over/bt_revive/normal"));
