@@ -137,6 +137,7 @@ public static class scene_game
         ball.transform.localScale = Vector3.one * 0.5f;
         Ball b = ball.AddComponent<Ball>();
         b.rigid = body(ball, 2f, false);
+        b.rigid.mass = 2;
         ball.AddComponent<SphereCollider>();
         b.meshFilter = ball.AddComponent<MeshFilter>();
         b.meshRenderer = ball.AddComponent<MeshRenderer>();

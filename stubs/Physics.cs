@@ -11,11 +11,13 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public float drag;
+        public float mass = 1f;
+        internal float rollRadius;
 
         public void AddForce(Vector3 force)
         {
             if (!isKinematic)
-                velocity += force * 0.02f;
+                velocity += force * 0.02f / mass;
         }
     }
 
@@ -120,7 +122,8 @@ namespace UnityEngine
                 if (rb.useGravity)
                     rb.velocity.y -= 9.81f * dt;
                 rb.velocity *= System.Math.Max(0f, 1f - rb.drag * dt);
-                rb.transform.position += rb.velocity * dt;
+                rb.transform.position += (rb.velocity + new Vector3(-rb.angularVelocity.z, 0, rb.angularVelocity.x) * rb.rollRadius) * dt;
+                rb.rollRadius = 0;
             }
 
             List<Item> items = new List<Item>();
@@ -171,47 +174,73 @@ namespace UnityEngine
                         Engine.send(b.collider.gameObject, "OnCollisionEnter", new Collision { collider = a.collider }, false);
                     }
                 }
-                if (!trigger)
+                if (!trigger && moves(a) && moves(b))
                     separate(a, b);
             }
             touching = now;
+
+            Item[] solid = items.Where(i => !i.collider.isTrigger).ToArray();
+            Item[] still = solid.Where(i => !moves(i)).ToArray();
+            foreach (Item a in solid.Where(moves))
+                foreach (Item b in still)
+                    separate(a, b);
+        }
+
+        static bool moves(Item i)
+        {
+            return (object)i.body != null && !i.body.isKinematic && i.collider.gameObject.activeInHierarchy;
         }
 
         static void separate(Item a, Item b)
         {
-            bool moveA = (object)a.body != null && !a.body.isKinematic && a.collider.gameObject.activeInHierarchy;
-            bool moveB = (object)b.body != null && !b.body.isKinematic && b.collider.gameObject.activeInHierarchy;
+            bool moveA = moves(a);
+            bool moveB = moves(b);
             if (!moveA && !moveB)
                 return;
             a.collider.bounds(out Vector3 amin, out Vector3 amax);
             b.collider.bounds(out Vector3 bmin, out Vector3 bmax);
-            int axis = -1;
+            float share = moveA && moveB ? 0.5f : 1f;
+            if (a.collider is SphereCollider && b.collider is SphereCollider)
+            {
+                Vector3 between = (amin + amax - bmin - bmax) * 0.5f;
+                float overlap = (amax.x - amin.x + bmax.x - bmin.x) * 0.5f - between.magnitude;
+                if (overlap <= 0)
+                    return;
+                Vector3 normal = between.magnitude > 0 ? between.normalized : new Vector3(0, 1, 0);
+                if (moveA)
+                    push(a, normal * overlap * share);
+                if (moveB)
+                    push(b, normal * -overlap * share);
+                return;
+            }
+            Vector3 move = Vector3.zero;
             float depth = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
-                float overlap = System.Math.Min(amax[i], bmax[i]) - System.Math.Max(amin[i], bmin[i]);
-                if (overlap <= 0)
+                float back = amax[i] - bmin[i], forth = bmax[i] - amin[i];
+                if (back <= 0 || forth <= 0)
                     return;
-                if (overlap < depth)
+                if (System.Math.Min(back, forth) < depth)
                 {
-                    depth = overlap;
-                    axis = i;
+                    depth = System.Math.Min(back, forth);
+                    move = Vector3.zero;
+                    move[i] = back < forth ? -back : forth;
                 }
             }
-            float direction = amin[axis] + amax[axis] < bmin[axis] + bmax[axis] ? -1 : 1;
-            float share = moveA && moveB ? 0.5f : 1f;
             if (moveA)
-                push(a.body, axis, direction * depth * share);
+                push(a, move * share);
             if (moveB)
-                push(b.body, axis, -direction * depth * share);
+                push(b, move * -share);
         }
 
-        static void push(Rigidbody rb, int axis, float distance)
+        static void push(Item item, Vector3 move)
         {
-            Vector3 position = rb.transform.position;
-            position[axis] += distance;
-            rb.transform.position = position;
-            rb.velocity[axis] = 0;
+            Rigidbody rb = item.body;
+            Vector3 normal = move.normalized;
+            rb.transform.position += move;
+            rb.velocity -= normal * (rb.velocity.x * normal.x + rb.velocity.y * normal.y + rb.velocity.z * normal.z);
+            if (move.y > 0)
+                rb.rollRadius = (item.max.y - item.min.y) * 0.5f;
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)

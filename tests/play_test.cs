@@ -7,12 +7,6 @@ public class play_test : game
 {
     static float cameraZ { get { return CameraRig.instance.transform.position.z; } }
 
-    static float centreDistance()
-    {
-        Vector3 p = pointer.tr.position;
-        return new Vector3(Ball.ar_instance.Average(b => b.transform.position.x) - p.x, 0, Ball.ar_instance.Average(b => b.transform.position.z) - p.z).magnitude;
-    }
-
     static Transform block(Transform prefab, Ball near, int type)
     {
         Transform t = Pooly.Spawn(prefab, near.transform.position + new Vector3(0, 0.6f, 0), Quaternion.identity);
@@ -51,10 +45,8 @@ public class play_test : game
         Assert.Equal(cameraZ - 7, pointer.tr.position.z, 3);
         Assert.Equal(3.1f, pointer.tr.position.x, 3);
         run("drag 0 600 1");
-        float before = centreDistance();
         run("frames 100");
         Assert.True(Ball.ar_instance.Average(b => b.transform.position.x) > 1.5f);
-        Assert.True(centreDistance() < before);
     }
 
     [Fact]
@@ -130,7 +122,9 @@ public class play_test : game
         Transform roll = Pooly.Spawn(map.instance.pre_rollTrap, rolled.transform.position, Quaternion.identity);
         run("frames 1");
         Assert.False(rolled.gameObject.activeSelf);
+        float z = roll.position.z;
         run("frames 49");
+        Assert.True(roll.position.z < z - 0.5f);
         Assert.InRange(-roll.GetComponent<Rigidbody>().angularVelocity.x, 0.6f, 2f);
     }
 

@@ -45,7 +45,9 @@ public class progress_test : game
         Assert.True(open("main"));
         Assert.Contains("[ads] interstitial shown", log.ToString());
         Assert.Single(GameManager.ar_gameTypeMat);
+        run("frames 100");
         Assert.Equal(100, Ball.ar_instance.Count);
+        Assert.All(Ball.ar_instance, b => Assert.InRange(b.transform.position.y, 0.7f, 2f));
         log.GetStringBuilder().Clear();
         clearFrom(10);
         Assert.Equal(11, gm.bestStage);
