@@ -90,9 +90,7 @@ public class GeneBlock : MonoBehaviour
         for (int i = 0; i < 7; i++)
         {
             Vector3 v = Random.insideUnitSphere * 1.5f + transform.position;
-            // type must be a valid active colour index here; a negative type is passed straight
-            // through.
-            PopEffects.SpawnPop(new Vector3(v.x, 0.55f, v.z), type);
+            PopEffects.SpawnPop(new Vector3(v.x, 0.55f, v.z), type < 0 ? Random.Range(0, GameManager.ar_gameTypeMat.Count) : type);
         }
 
 

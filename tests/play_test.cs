@@ -81,6 +81,10 @@ public class play_test : game
         Assert.False(gene.gameObject.activeSelf);
         Assert.Equal(120, Ball.ar_instance.Count);
         Assert.Contains(Engine.objects, o => o.name == "ef_plus" && o.activeSelf && o.GetComponent<TextMesh>().text == "+20");
+        Transform rainbow = block(map.instance.pre_gene, Ball.ar_instance[0], -1);
+        run("frames 2");
+        Assert.False(rainbow.gameObject.activeSelf);
+        Assert.Equal(140, Ball.ar_instance.Count);
     }
 
     [Fact]
