@@ -15,7 +15,7 @@ public class Panel : MonoBehaviour
             {
                 show();
             }
-            else
+            else if (!value)
             {
                 hide();
             }

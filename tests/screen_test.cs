@@ -156,6 +156,8 @@ public class screen_test : game
         run("frames 2");
         Assert.True(open("main"));
         Assert.False(open("game"));
+        find<Panel>("main").isShow = true;
+        Assert.True(open("main"));
         Assert.Same(gm.lightForShadow, Ball.ar_instance[0].transform.Find("shadow").GetComponent<FS_ShadowSimple>().lightSource);
         for (int i = 0; i < 10; i++)
             PopEffects.SpawnPop(new Vector3(0, 0.55f, 5), 0);
