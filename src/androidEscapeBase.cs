@@ -9,4 +9,7 @@ public class androidEscapeBase : MonoBehaviour
     /// </summary>
     public static List<GameObject> ar_focus = new List<GameObject>();
 
+    // The frame whose back key a handler has already used, so one press closes one layer.
+    public static int escapeFrame = -1;
+
 }

@@ -20,8 +20,9 @@ public class androidEscapeBt : androidEscapeBase
     void Update()
     {
         // Only the most recently enabled handler fires, so one press closes one layer.
-        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject)
+        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject && escapeFrame != Time.frameCount)
         {
+            escapeFrame = Time.frameCount;
             bt_target.onClick.Invoke();
         }
     }

@@ -20,8 +20,9 @@ public class androidEscapeFunc : androidEscapeBase
     void Update()
     {
         // func runs only while this object is the topmost entry in ar_focus.
-        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject)
+        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject && escapeFrame != Time.frameCount)
         {
+            escapeFrame = Time.frameCount;
             func.Invoke();
         }
     }

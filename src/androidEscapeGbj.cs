@@ -18,8 +18,9 @@ public class androidEscapeGbj : androidEscapeBase
     void Update()
     {
         // Deactivating runs OnDisable, which pops this entry so the one below it becomes topmost.
-        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject)
+        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == this.gameObject && escapeFrame != Time.frameCount)
         {
+            escapeFrame = Time.frameCount;
             gameObject.SetActive(false);
         }
     }

@@ -20,7 +20,7 @@ public class androidEscapeQuitOpen : androidEscapeBase
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == gbj_quit)
+        if (Input.GetKeyDown(KeyCode.Escape) && ar_focus[ar_focus.Count - 1] == gbj_quit && escapeFrame != Time.frameCount)
         {
             gbj_quit.SetActive(true);
         }

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float time;
+        public static int frameCount { get { return Engine.frameCount; } }
 
         public static float deltaTime { get { return 0.02f * timeScale; } }
         public static float fixedDeltaTime { get { return 0.02f; } }

@@ -98,7 +98,10 @@ public class screen_test : game
         Assert.False(open("quit"));
         run("key escape");
         Assert.True(open("quit"));
-        run("click quit/bt_no", "tap 300 300", "key escape");
+        run("click quit/bt_no", "net off", "click main/bt_leaderboard", "click main/bt_noAds", "key escape");
+        Assert.False(open("main/noAds"));
+        Assert.True(open("message/pop"));
+        run("key escape", "net on", "tap 300 300", "key escape");
         Assert.Equal(0f, Time.timeScale);
         run("key escape");
         Assert.Equal(1f, Time.timeScale);
