@@ -10,6 +10,7 @@ public class rollTrap : MonoBehaviour {
 	
 	void OnSpawned()
 	{
+		speed = 0;
 		speedAccel = Random.Range(0.6f,2f);
 	}
 	

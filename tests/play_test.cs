@@ -130,6 +130,10 @@ public class play_test : game
         run("frames 49");
         Assert.True(roll.position.z < z - 0.5f);
         Assert.InRange(-roll.GetComponent<Rigidbody>().angularVelocity.x, 0.6f, 2f);
+        Pooly.Despawn(roll);
+        Assert.Same(roll, Pooly.Spawn(map.instance.pre_rollTrap, new Vector3(0, 1, 20), Quaternion.identity));
+        run("frames 1");
+        Assert.InRange(-roll.GetComponent<Rigidbody>().angularVelocity.x, 0f, 0.05f);
     }
 
     [Fact]
