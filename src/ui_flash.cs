@@ -21,10 +21,11 @@ public class ui_flash : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every call starts a new fade, and overlapping fades can run together.
+	/// Every call restarts the fade from full.
 	/// </summary>
 	public void flash()
 	{
+		StopAllCoroutines();
 		StartCoroutine(co_flash());
 	}
 	IEnumerator co_flash()
