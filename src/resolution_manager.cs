@@ -78,6 +78,10 @@ public class resolution_manager : MonoBehaviour
             {
                 cam_fov[i].fieldOfView = cam_zoomOutSValue[i];
             }
+            for (int i = 0; i < cam_safeArea.Length; i++)
+            {
+                cam_safeArea[i].rect = new Rect(0f, 0f, 1f, 1f);
+            }
         }
     }
 
