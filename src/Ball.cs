@@ -56,7 +56,7 @@ public class Ball : MonoBehaviour
     {
         // Behind the destroyer line or fallen under the track counts as lost; during clear, balls
         // are kept so the floating celebration is not cut short.
-        if (transform.position.z < ballDestroyer.Transform.position.z || transform.position.y < -10)
+        if (transform.position.z < ballDestroyer.tr.position.z || transform.position.y < -10)
         {
             if (GameManager.instance.st_game != GameManager.en_game.clear)
                 Pooly.Despawn(transform);

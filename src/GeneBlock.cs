@@ -98,7 +98,7 @@ public class GeneBlock : MonoBehaviour
     }
     void Update()
     {
-        if (transform.position.z < ballDestroyer.Transform.position.z || transform.position.y < -10)
+        if (transform.position.z < ballDestroyer.tr.position.z || transform.position.y < -10)
         {
             Pooly.Despawn(transform);
         }

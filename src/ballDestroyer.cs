@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class ballDestroyer : MonoBehaviour
 {
-    public static Transform Transform;
+    public static Transform tr;
     public static ballDestroyer instance;
 
     Vector3 spos;
     void Awake()
     {
         instance = GetComponent<ballDestroyer>();
-        Transform = transform;
+        tr = transform;
         spos = transform.position;
     }
     public void reset()

@@ -56,7 +56,7 @@ public class wall : MonoBehaviour {
 	void Update()
 	{
 		// Despawns once behind the ball destroyer or after falling below y -10.
-		if(transform.position.z < ballDestroyer.Transform.position.z || transform.position.y < -10)
+		if(transform.position.z < ballDestroyer.tr.position.z || transform.position.y < -10)
 		{
 			Ez.Pooly.Pooly.Despawn(transform);
 		}

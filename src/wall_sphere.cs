@@ -49,7 +49,7 @@ public class wall_sphere : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
-		if(transform.position.z < ballDestroyer.Transform.position.z || transform.position.y < -10)
+		if(transform.position.z < ballDestroyer.tr.position.z || transform.position.y < -10)
 		{
 			Ez.Pooly.Pooly.Despawn(transform);
 		}
