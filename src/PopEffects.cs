@@ -52,8 +52,8 @@ public class PopEffects : MonoBehaviour
 
         // The integer Random.Range excludes its upper bound, so any prefab in the array can be
         // picked.
-        Transform boo = Pooly.Spawn(instance.ar_pre_ef_pop[Random.Range(0,instance.ar_pre_ef_pop.Length)],pos,new Vector3(0,0,0));
-        boo.GetComponent<ef_pop>().setColor(GameManager.ar_gameTypeMat[type].color);
+        Transform tr = Pooly.Spawn(instance.ar_pre_ef_pop[Random.Range(0,instance.ar_pre_ef_pop.Length)],pos,new Vector3(0,0,0));
+        tr.GetComponent<ef_pop>().setColor(GameManager.ar_gameTypeMat[type].color);
     }
 
     public static void SpawnPopWithColor(Vector3 pos, Color color)
@@ -64,8 +64,8 @@ public class PopEffects : MonoBehaviour
         }
         popCoolTimer += popCoolTime;
 
-        Transform boo = Pooly.Spawn(instance.ar_pre_ef_pop[Random.Range(0, instance.ar_pre_ef_pop.Length)], pos, new Vector3(0, 0, 0));
-        boo.GetComponent<ef_pop>().setColor(color);
+        Transform tr = Pooly.Spawn(instance.ar_pre_ef_pop[Random.Range(0, instance.ar_pre_ef_pop.Length)], pos, new Vector3(0, 0, 0));
+        tr.GetComponent<ef_pop>().setColor(color);
     }
 
     public static void popEmpty(Vector3 pos, int type)
@@ -76,8 +76,8 @@ public class PopEffects : MonoBehaviour
         }
         popCoolTimer += popCoolTime;
 
-        Transform boo = Pooly.Spawn(instance.ar_pre_ef_popEmpty, pos, new Vector3(0, 0, 0));
-        boo.GetComponent<ef_pop>().setColor(GameManager.ar_gameTypeMat[type].color);
+        Transform tr = Pooly.Spawn(instance.ar_pre_ef_popEmpty, pos, new Vector3(0, 0, 0));
+        tr.GetComponent<ef_pop>().setColor(GameManager.ar_gameTypeMat[type].color);
     }
     public static void popEmpty(Vector3 pos, Color color)
     {
@@ -87,8 +87,8 @@ public class PopEffects : MonoBehaviour
         }
         popCoolTimer += popCoolTime;
 
-        Transform boo = Pooly.Spawn(instance.ar_pre_ef_popEmpty, pos, new Vector3(0, 0, 0));
-        boo.GetComponent<ef_pop>().setColor(color);
+        Transform tr = Pooly.Spawn(instance.ar_pre_ef_popEmpty, pos, new Vector3(0, 0, 0));
+        tr.GetComponent<ef_pop>().setColor(color);
     }
 
     public static void Vibrate(HapticTypes ht)
