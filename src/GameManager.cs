@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
     public int bestStage      { get { return PlayerPrefs.GetInt("bestStage", 1); }        set { int n = value; if (n < 1) n = 1; PlayerPrefs.SetInt("bestStage", n);
             checkGameMat(); } }
     public int totalScore     { get { return PlayerPrefs.GetInt("totalScore", 0); }        set { PlayerPrefs.SetInt("totalScore", value); } }
-    public bool wasRate { get { return (PlayerPrefs.GetInt("wasRate", 0)) == 1 ? true : false; } set { PlayerPrefs.SetInt("wasRate", value ? 1 : 0); } }
+    public bool wasRate { get { return PlayerPrefs.GetInt("wasRate", 0) == 1; } set { PlayerPrefs.SetInt("wasRate", value ? 1 : 0); } }
     #endregion
 
 

@@ -11,8 +11,8 @@ public class bt_vib : MonoBehaviour
     static public bool option_vib
     {
         // The value is stored as 1 or 0. It defaults to on when nothing has been saved.
-        get { return (PlayerPrefs.GetInt("option_vib", 1) == 1) ? true : false; }
-        set { PlayerPrefs.SetInt("option_vib", (value) ? 1 : 0); }
+        get { return PlayerPrefs.GetInt("option_vib", 1) == 1; }
+        set { PlayerPrefs.SetInt("option_vib", value ? 1 : 0); }
     }
 
     public void OnClick()
