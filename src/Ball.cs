@@ -127,7 +127,7 @@ public class Ball : MonoBehaviour
         if (struggleCoolTime <= 0)
         {
             struggleCoolTime = 0.6f;
-            rigid.AddForce(Random.onUnitSphere * Random.Range(50f, 100f) + new Vector3(0, Random.Range(200f, 300f), 0) * 1);
+            rigid.AddForce(Random.onUnitSphere * Random.Range(50f, 100f) + new Vector3(0, Random.Range(200f, 300f), 0));
         }
     }
     public void setupForPlusSpawn()

@@ -101,17 +101,17 @@ public class Box : MonoBehaviour
         }
         else if (must)
         {
-            Vector3 v = Random.insideUnitSphere * 1 + transform.position;
+            Vector3 v = Random.insideUnitSphere + transform.position;
             PopEffects.SpawnPop(new Vector3(v.x, 0.55f, v.z), type);
         }
         else if (Random.Range(0f, 1f) < 0.3f)
         {
-            Vector3 v = Random.insideUnitSphere * 1 + transform.position;
+            Vector3 v = Random.insideUnitSphere + transform.position;
             PopEffects.SpawnPop(new Vector3(v.x, 0.55f, v.z), type);
         }
         else
         {
-            Vector3 v = Random.insideUnitSphere * 1 + transform.position;
+            Vector3 v = Random.insideUnitSphere + transform.position;
             PopEffects.popEmpty(new Vector3(v.x, 0.55f, v.z), type);
         }
 

@@ -427,8 +427,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < PopEffects.fullBallNum; i++)
         {
             Transform tr = Pooly.Spawn(pre_ball, Random.insideUnitSphere * 2f + new Vector3(0, 2, 5), Quaternion.identity);
-            int n = 0;
-            tr.SendMessage("setType", n);
+            tr.SendMessage("setType", 0);
         }
 
     }
@@ -455,8 +454,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < 50; i++)
         {
             Transform tr = Pooly.Spawn(pre_ball, Random.insideUnitSphere * 2f + CameraRig.instance.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
-            int n = 0;
-            tr.SendMessage("setType", (Ball.allType));
+            tr.SendMessage("setType", Ball.allType);
         }
 
 

@@ -81,17 +81,11 @@ public class ads_manager : MonoBehaviour
 
     public static bool rewardAdsIsReady()
     {
-        bool ready = false;
-
-        ready = Advertising.IsRewardedAdReady();
-
-        return ready;
+        return Advertising.IsRewardedAdReady();
     }
     public static bool screenAdsIsReady()
     {
-        bool ready = false;
-        ready = Advertising.IsInterstitialAdReady();
-        return ready;
+        return Advertising.IsInterstitialAdReady();
     }
 
     public static void showReward(rewardType reward)

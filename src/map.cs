@@ -478,9 +478,7 @@ public class map : MonoBehaviour {
 								t = Pooly.Spawn(pre, pos, Quaternion.identity);
 								ar_obj.Add(t);
 							
-								int uu = 0;
-								
-								uu = Random.Range(0,GameManager.ar_gameTypeMat.Count);
+								int uu = Random.Range(0,GameManager.ar_gameTypeMat.Count);
 
 								t.SendMessage("setType", uu);
 							

@@ -45,7 +45,7 @@ public class resolution_manager : MonoBehaviour
 
     void check()
     {
-        float widthRatio = (float)Screen.width / (float)Screen.height;
+        float widthRatio = (float)Screen.width / Screen.height;
 
         // Only screens narrower than the reference get a wider view. Wider screens keep the base
         // values.
@@ -58,10 +58,8 @@ public class resolution_manager : MonoBehaviour
 
             for (int i = 0; i < cam_fov.Length; i++)
             {
-                float ratio = fovRatio;
-                ratio = getFloatMutiplyToOne(ratio, cam_fov_ratio[i]);
-                float fov = cam_zoomOutSValue[i] * ratio;
-                cam_fov[i].fieldOfView = fov;
+                float ratio = getFloatMutiplyToOne(fovRatio, cam_fov_ratio[i]);
+                cam_fov[i].fieldOfView = cam_zoomOutSValue[i] * ratio;
             }
 
             for (int i = 0; i < cam_safeArea.Length; i++)
@@ -90,7 +88,6 @@ public class resolution_manager : MonoBehaviour
     /// </summary>
     public float getFloatMutiplyToOne(float f, float r)
     {
-        float result = (f - 1f) * r + 1f;
-        return result;
+        return (f - 1f) * r + 1f;
     }
 }

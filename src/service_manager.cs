@@ -32,13 +32,13 @@ public class service_manager : MonoBehaviour
         Debug.Log("restore complete");
 
         // The restore alerts use fixed English text instead of localStr.
-        NativeUI.AlertPopup alert = NativeUI.Alert("Success", "Restore Success");
+        NativeUI.Alert("Success", "Restore Success");
     }
 
     void InAppPurchasing_RestoreFailed()
     {
         Debug.Log("restore fail");
-        NativeUI.AlertPopup alert = NativeUI.Alert("Fail", "Restore Fail");
+        NativeUI.Alert("Fail", "Restore Fail");
     }
 
     public void gs_init()
@@ -68,10 +68,10 @@ public class service_manager : MonoBehaviour
 
         // bestStage minus one is reported, so a best stage of 12 posts 11 to "clear".
         long stage = GameManager.instance.bestStage - 1;
-        GameServices.ReportScore((long)stage, "clear", null);
+        GameServices.ReportScore(stage, "clear", null);
 
-        long score = (long)GameManager.instance.totalScore;
-        GameServices.ReportScore((long)score, "score", null);
+        long score = GameManager.instance.totalScore;
+        GameServices.ReportScore(score, "score", null);
 
     }
 

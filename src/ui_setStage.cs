@@ -9,8 +9,7 @@ public class ui_setStage : MonoBehaviour
     {
         int result;
         // Text that is not a number is ignored without any feedback.
-        bool b = int.TryParse(tx.text, out result);
-        if (b)
+        if (int.TryParse(tx.text, out result))
         {
             GameManager.instance.setStage(result);
         }
